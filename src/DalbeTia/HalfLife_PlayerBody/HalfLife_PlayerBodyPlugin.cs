@@ -1,0 +1,33 @@
+using System.IO;
+using System.Reflection;
+using BepInEx;
+using FistVR;
+using HarmonyLib;
+using OtherLoader;
+using UnityEngine;
+namespace DalbeTia.HalfLife_PlayerBody
+{
+    public partial class HalfLife_PlayerBodyPlugin : BaseUnityPlugin
+    {
+        static HalfLife_PlayerBodyPlugin()
+        {
+            // The asset folder is taken as the folder holding this plugin's DLL, so the bundle has
+            // to sit next to the DLL.
+            BasePath = global::System.IO.Path.GetDirectoryName(global::System.Reflection.Assembly.GetExecutingAssembly().Location);
+        }
+        private void Awake()
+        {
+            Logger = base.Logger;
+            LoadAssets();
+        }
+        /// <summary>
+        /// Applies every Harmony patch in this assembly, then registers BasePath with OtherLoader
+        /// so the "hlpb" bundle is loaded from there.
+        /// </summary>
+        private void LoadAssets()
+        {
+            global::HarmonyLib.Harmony.CreateAndPatchAll(global::System.Reflection.Assembly.GetExecutingAssembly(), "DalbeTia.HalfLife_PlayerBody");
+            global::OtherLoader.OtherLoader.RegisterDirectLoad(BasePath, "DalbeTia.HalfLife_PlayerBody", "", "", "hlpb", "");
+        }
+    }
+}
