@@ -41,4 +41,7 @@ public partial class RandomMovement : MonoBehaviour
         result = Vector3.zero;
         return false;
     }
+    private NavMeshAgent agent;
+    public float range;
+    public Transform centrePoint;
 }

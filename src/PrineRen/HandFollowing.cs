@@ -81,5 +81,12 @@ namespace PrineRen
                 }
             }
         }
+        private GameObject _player;
+        private FVRViveHand leftHand;
+        private FVRViveHand rightHand;
+        public Transform _ZuoShouWeiZhi;
+        public Transform _YouShouWeiZhi;
+        public string handAnimaControName_Mag;
+        public string handAnimaControName_Gun;
     }
 }

@@ -24,5 +24,8 @@ namespace PrineRen
                 Comp2.SetActive(false);
             }
         }
+        public GameObject Rot;
+        public GameObject Comp;
+        public GameObject Comp2;
     }
 }

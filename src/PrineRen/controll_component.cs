@@ -19,5 +19,7 @@ namespace PrineRen
             }
             Comp.SetActive(true);
         }
+        public GameObject Rot;
+        public GameObject Comp;
     }
 }

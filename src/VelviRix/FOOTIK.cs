@@ -51,5 +51,12 @@ namespace VelviRix
             }
             this._animator.SetIKPositionWeight(global::UnityEngine.AvatarIKGoal.LeftFoot, 0f);
         }
+        private Animator _animator;
+        public float rightFootPosWeight;
+        public float rightFootRotWeight;
+        public float leftFootPosWeight;
+        public float leftFootRotWeight;
+        public LayerMask _layerMask;
+        public Vector3 footOffset;
     }
 }

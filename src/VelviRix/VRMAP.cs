@@ -19,5 +19,9 @@ namespace VelviRix
 		private void Update()
 		{
 		}
+		public Transform vrTarget;
+		public Transform rigTarget;
+		public Vector3 trackingPositionOffset;
+		public Vector3 trackingRotationOffset;
 	}
 }

@@ -18,5 +18,8 @@ namespace VelviRix
 			base.transform.forward = Vector3.ProjectOnPlane(this.headConstraint.up, Vector3.up).normalized;
 			this.head.Map();
 		}
+		public VRMAP head;
+		public Transform headConstraint;
+		private Vector3 headBodyOffset;
 	}
 }

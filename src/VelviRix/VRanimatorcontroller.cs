@@ -33,5 +33,10 @@ namespace VelviRix
             this.animator.SetFloat("D_X", Mathf.Lerp(@float, Mathf.Clamp(vector2.x, -1f, 1f), this.smoothing));
             this.animator.SetFloat("D_Y", Mathf.Lerp(float2, Mathf.Clamp(vector2.z, -1f, 1f), this.smoothing));
         }
+        public float speedTreshold;
+        public float smoothing;
+        private Animator animator;
+        private VRRIG vrRig;
+        private Vector3 previouspos;
     }
 }

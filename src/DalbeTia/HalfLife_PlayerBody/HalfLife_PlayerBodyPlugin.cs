@@ -7,6 +7,7 @@ using OtherLoader;
 using UnityEngine;
 namespace DalbeTia.HalfLife_PlayerBody
 {
+    [BepInPlugin("DalbeTia.HalfLife_PlayerBody", "HalfLife_PlayerBody", "1.0.0")]
     public partial class HalfLife_PlayerBodyPlugin : BaseUnityPlugin
     {
         static HalfLife_PlayerBodyPlugin()
@@ -29,5 +30,7 @@ namespace DalbeTia.HalfLife_PlayerBody
             global::HarmonyLib.Harmony.CreateAndPatchAll(global::System.Reflection.Assembly.GetExecutingAssembly(), "DalbeTia.HalfLife_PlayerBody");
             global::OtherLoader.OtherLoader.RegisterDirectLoad(BasePath, "DalbeTia.HalfLife_PlayerBody", "", "", "hlpb", "");
         }
+        internal static string BasePath;
+        internal static new global::BepInEx.Logging.ManualLogSource Logger;
     }
 }
