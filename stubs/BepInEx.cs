@@ -4,28 +4,28 @@ using UnityEngine;
 
 namespace BepInEx
 {
-    [AttributeUsage(AttributeTargets.Class)]
-    public class BepInPlugin : Attribute
-    {
-        public BepInPlugin(string GUID, string Name, string Version)
-        {
-            this.GUID = GUID;
-            this.Name = Name;
-            this.Version = Version;
-        }
+	[AttributeUsage(AttributeTargets.Class)]
+	public class BepInPlugin : Attribute
+	{
+		public BepInPlugin(string GUID, string Name, string Version)
+		{
+			this.GUID = GUID;
+			this.Name = Name;
+			this.Version = Version;
+		}
 
-        public string GUID { get; }
-        public string Name { get; }
-        public string Version { get; }
-    }
+		public string GUID { get; }
+		public string Name { get; }
+		public string Version { get; }
+	}
 
-    public class BaseUnityPlugin : MonoBehaviour
-    {
-        protected Logging.ManualLogSource Logger { get; } = new Logging.ManualLogSource();
-    }
+	public class BaseUnityPlugin : MonoBehaviour
+	{
+		protected Logging.ManualLogSource Logger { get; } = new Logging.ManualLogSource();
+	}
 }
 
 namespace BepInEx.Logging
 {
-    public class ManualLogSource { }
+	public class ManualLogSource { }
 }

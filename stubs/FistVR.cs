@@ -3,25 +3,25 @@ using UnityEngine;
 
 namespace FistVR
 {
-    public class FVRPlayerBody : MonoBehaviour { }
+	public class FVRPlayerBody : MonoBehaviour { }
 
-    public class FVRInteractiveObject : MonoBehaviour
-    {
-        public Transform PoseOverride_Touch;
-    }
+	public class FVRInteractiveObject : MonoBehaviour
+	{
+		public Transform PoseOverride_Touch;
+	}
 
-    public class FVRViveHand : MonoBehaviour
-    {
-        public FVRInteractiveObject CurrentInteractable;
-    }
+	public class FVRViveHand : MonoBehaviour
+	{
+		public FVRInteractiveObject CurrentInteractable;
+	}
 
-    public class FVRMovementManager : MonoBehaviour
-    {
-        public Transform LeftHand, RightHand;
-    }
+	public class FVRMovementManager : MonoBehaviour
+	{
+		public Transform LeftHand, RightHand;
+	}
 
-    public class GM : MonoBehaviour
-    {
-        public static FVRMovementManager CurrentMovementManager;
-    }
+	public class GM : MonoBehaviour
+	{
+		public static FVRMovementManager CurrentMovementManager;
+	}
 }

@@ -5,11 +5,11 @@ using System.Reflection;
 
 namespace HarmonyLib
 {
-    public class Harmony
-    {
-        public static void CreateAndPatchAll(Assembly assembly, string harmonyInstanceId)
-        {
-            new LibHarmony::HarmonyLib.Harmony(harmonyInstanceId).PatchAll(assembly);
-        }
-    }
+	public class Harmony
+	{
+		public static void CreateAndPatchAll(Assembly assembly, string harmonyInstanceId)
+		{
+			new LibHarmony::HarmonyLib.Harmony(harmonyInstanceId).PatchAll(assembly);
+		}
+	}
 }

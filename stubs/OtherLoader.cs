@@ -6,17 +6,17 @@ using System.IO;
 
 namespace OtherLoader
 {
-    public static class OtherLoader
-    {
-        public static readonly List<string> BundlePaths = new List<string>();
+	public static class OtherLoader
+	{
+		public static readonly List<string> BundlePaths = new List<string>();
 
-        /// <summary>Each load list holds bundle names, comma-separated, found in folderPath.</summary>
-        public static void RegisterDirectLoad(string folderPath, string guid, string dependancies, string loadFirst, string loadAny, string loadLast)
-        {
-            foreach (string name in string.Join(",", loadFirst, loadAny, loadLast).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
-            {
-                BundlePaths.Add(Path.Combine(folderPath, name));
-            }
-        }
-    }
+		/// <summary>Each load list holds bundle names, comma-separated, found in folderPath.</summary>
+		public static void RegisterDirectLoad(string folderPath, string guid, string dependancies, string loadFirst, string loadAny, string loadLast)
+		{
+			foreach (string name in string.Join(",", loadFirst, loadAny, loadLast).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+			{
+				BundlePaths.Add(Path.Combine(folderPath, name));
+			}
+		}
+	}
 }

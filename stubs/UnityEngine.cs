@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine and UnityEngine.AI): plain C# holding only the members
-// that the plug-in and its host's part call. There is no renderer and no physics engine: raycasts and
-// NavMesh sampling work against BoxCollider boxes, and the host sends the messages (Awake, Update...).
+// Stand-in for the Unity engine (UnityEngine, UnityEngine.AI): only the members that the plug-in and its
+// host's part call. No renderer, no physics engine: raycasts and NavMesh sampling use BoxCollider boxes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,353 +8,300 @@ using Num = System.Numerics;
 
 namespace UnityEngine
 {
-    public class Object
-    {
-        public static T FindObjectOfType<T>() where T : Object => GameObject.Live<T>().FirstOrDefault();
+	public class Object
+	{
+		public static T FindObjectOfType<T>() where T : Object => GameObject.Live<T>().FirstOrDefault();
+		public static void Destroy(Object obj) => GameObject.live.Remove(obj as GameObject);
+	}
 
-        public static void Destroy(Object obj) => GameObject.live.Remove(obj as GameObject);
-    }
+	public class GameObject : Object
+	{
+		internal static readonly List<GameObject> live = new List<GameObject>();
+		private readonly List<Component> components = new List<Component>();
+		public string name;
+		public int layer;
 
-    public class GameObject : Object
-    {
-        internal static readonly List<GameObject> live = new List<GameObject>();
-        private readonly List<Component> components = new List<Component>();
-        public string name;
-        public int layer;
+		public GameObject(string name)
+		{
+			this.name = name;
+			transform = AddComponent<Transform>();
+			live.Add(this);
+		}
 
-        public GameObject(string name)
-        {
-            this.name = name;
-            transform = AddComponent<Transform>();
-            live.Add(this);
-        }
+		public Transform transform { get; }
+		public bool activeSelf { get; private set; } = true;
+		internal static IEnumerable<T> Live<T>() => live.SelectMany(o => o.components).OfType<T>();
+		public void SetActive(bool value) => activeSelf = value;
+		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Transform transform { get; }
-        public bool activeSelf { get; private set; } = true;
+		public Component AddComponent(Type componentType)
+		{
+			var component = (Component)Activator.CreateInstance(componentType);
+			component.gameObject = this;
+			components.Add(component);
+			return component;
+		}
 
-        internal static IEnumerable<T> Live<T>() => live.SelectMany(o => o.components).OfType<T>();
+		public T GetComponent<T>() where T : class => components.OfType<T>().FirstOrDefault();
 
-        public void SetActive(bool value) => activeSelf = value;
+		/// <summary>Calls the method of that name, private or not, on each component that has one.</summary>
+		public void SendMessage(string methodName, object value = null)
+		{
+			foreach (Component component in components.ToArray())
+			{
+				MethodInfo method = component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				method?.Invoke(component, method.GetParameters().Length == 0 ? null : new[] { value });
+			}
+		}
+	}
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+	public class Component : Object
+	{
+		public GameObject gameObject { get; internal set; }
+		public Transform transform => gameObject.transform;
+		public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
+		public T GetComponentInChildren<T>() where T : class => GetComponent<T>() ?? transform.children.Select(c => c.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
+	}
 
-        public Component AddComponent(Type componentType)
-        {
-            var component = (Component)Activator.CreateInstance(componentType);
-            component.gameObject = this;
-            components.Add(component);
-            return component;
-        }
+	public class Behaviour : Component { }
 
-        public T GetComponent<T>() where T : class => components.OfType<T>().FirstOrDefault();
+	public class MonoBehaviour : Behaviour { }
 
-        /// <summary>Calls the method of that name, private or not, on each component that has it.</summary>
-        public void SendMessage(string methodName, object value = null)
-        {
-            foreach (Component component in components.ToArray())
-            {
-                MethodInfo method = component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                method?.Invoke(component, method.GetParameters().Length == 0 ? null : new[] { value });
-            }
-        }
-    }
+	/// <summary>World pose only; the children serve Find and GetComponentInChildren.</summary>
+	public class Transform : Component
+	{
+		internal readonly List<Transform> children = new List<Transform>();
+		public Vector3 position { get; set; }
+		public Quaternion rotation { get; set; } = new Quaternion(Num.Quaternion.Identity);
+		public Vector3 localEulerAngles => rotation.eulerAngles;
+		public Vector3 up => rotation * Vector3.up;
+		public Vector3 forward { get => rotation * new Vector3(0f, 0f, 1f); set => rotation = Quaternion.LookRotation(value, Vector3.up); }
+		public void SetParent(Transform parent) => parent.children.Add(this);
+		public Transform Find(string n) => children.FirstOrDefault(c => c.gameObject.name == n);
+		public Vector3 TransformPoint(Vector3 point) => position + rotation * point;
+		public Vector3 InverseTransformDirection(Vector3 direction) => new Vector3(Num.Vector3.Transform(direction.N, Num.Quaternion.Inverse(rotation.q)));
+	}
 
-    public class Component : Object
-    {
-        public GameObject gameObject { get; internal set; }
-        public Transform transform => gameObject.transform;
+	public struct Vector3
+	{
+		public float x, y, z;
 
-        public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
+		public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
 
-        public T GetComponentInChildren<T>() where T : class
-        {
-            return GetComponent<T>() ?? transform.children.Select(c => c.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
-        }
-    }
+		internal Vector3(Num.Vector3 v) : this(v.X, v.Y, v.Z) { }
+		internal Num.Vector3 N => new Num.Vector3(x, y, z);
+		public static Vector3 up => new Vector3(0f, 1f, 0f);
+		public static Vector3 down => new Vector3(0f, -1f, 0f);
+		public static Vector3 zero => default;
+		public float magnitude => N.Length();
+		public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
+		public static Vector3 ProjectOnPlane(Vector3 v, Vector3 normal) => v - normal * (Num.Vector3.Dot(v.N, normal.N) / normal.N.LengthSquared());
+		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.N + b.N);
+		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.N - b.N);
+		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.N * d);
+		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.N / d);
+		public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
+	}
 
-    public class Behaviour : Component { }
+	public struct Quaternion
+	{
+		internal Num.Quaternion q;
+		internal Quaternion(Num.Quaternion q) => this.q = q;
 
-    public class MonoBehaviour : Behaviour { }
+		/// <summary>Unity's order: z, then x, then y; each 0..360.</summary>
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				Vector3 f = this * new Vector3(0f, 0f, 1f), r = this * new Vector3(1f, 0f, 0f), u = this * Vector3.up;
+				return new Vector3(Degrees(MathF.Asin(Math.Clamp(-f.y, -1f, 1f))), Degrees(MathF.Atan2(f.x, f.z)), Degrees(MathF.Atan2(r.y, u.y)));
+			}
+		}
 
-    /// <summary>World pose only: children are kept for Find and GetComponentInChildren.</summary>
-    public class Transform : Component
-    {
-        internal readonly List<Transform> children = new List<Transform>();
+		private static float Degrees(float radians) => (radians * 180f / MathF.PI % 360f + 360f) % 360f;
+		public static Quaternion Euler(Vector3 e) => new Quaternion(Num.Quaternion.CreateFromYawPitchRoll(e.y * MathF.PI / 180f, e.x * MathF.PI / 180f, e.z * MathF.PI / 180f));
 
-        public Vector3 position { get; set; }
-        public Quaternion rotation { get; set; } = new Quaternion(Num.Quaternion.Identity);
-        public Vector3 localEulerAngles => rotation.eulerAngles;
-        public Vector3 up => rotation * Vector3.up;
+		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+		{
+			Num.Vector3 z = Num.Vector3.Normalize(forward.N), x = Num.Vector3.Normalize(Num.Vector3.Cross(upwards.N, z)), y = Num.Vector3.Cross(z, x);
+			return new Quaternion(Num.Quaternion.CreateFromRotationMatrix(new Num.Matrix4x4(x.X, x.Y, x.Z, 0f, y.X, y.Y, y.Z, 0f, z.X, z.Y, z.Z, 0f, 0f, 0f, 0f, 1f)));
+		}
 
-        public Vector3 forward
-        {
-            get => rotation * new Vector3(0f, 0f, 1f);
-            set => rotation = Quaternion.LookRotation(value, Vector3.up);
-        }
+		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(a.q * b.q);
+		public static Vector3 operator *(Quaternion rotation, Vector3 point) => new Vector3(Num.Vector3.Transform(point.N, rotation.q));
+	}
 
-        public void SetParent(Transform parent) => parent.children.Add(this);
+	public enum AvatarIKGoal { LeftFoot, RightFoot }
 
-        public Transform Find(string n) => children.FirstOrDefault(c => c.gameObject.name == n);
+	public class Animator : Behaviour
+	{
+		private readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
+		private readonly (Vector3 position, Quaternion rotation, float positionWeight, float rotationWeight)[] ik = new (Vector3, Quaternion, float, float)[2];
+		public bool GetBool(string name) => GetFloat(name) != 0f;
+		public void SetBool(string name, bool value) => parameters[name] = value ? 1f : 0f;
+		public float GetFloat(string name) => parameters.GetValueOrDefault(name);
+		public void SetFloat(string name, float value) => parameters[name] = value;
+		public Vector3 GetIKPosition(AvatarIKGoal goal) => ik[(int)goal].position;
+		public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) => ik[(int)goal].position = goalPosition;
+		public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) => ik[(int)goal].rotation = goalRotation;
+		public float GetIKPositionWeight(AvatarIKGoal goal) => ik[(int)goal].positionWeight;
+		public void SetIKPositionWeight(AvatarIKGoal goal, float value) => ik[(int)goal].positionWeight = value;
+		public float GetIKRotationWeight(AvatarIKGoal goal) => ik[(int)goal].rotationWeight;
+		public void SetIKRotationWeight(AvatarIKGoal goal, float value) => ik[(int)goal].rotationWeight = value;
+	}
 
-        public Vector3 TransformPoint(Vector3 point) => position + rotation * point;
+	/// <summary>An axis-aligned box of this size around the transform's position.</summary>
+	public class BoxCollider : Component
+	{
+		public Vector3 size;
+		internal Num.Vector3 Min => transform.position.N - size.N / 2f;
+		internal Num.Vector3 Max => transform.position.N + size.N / 2f;
+	}
 
-        public Vector3 InverseTransformDirection(Vector3 direction) => new Vector3(Num.Vector3.Transform(direction.Num, Num.Quaternion.Inverse(rotation.q)));
-    }
+	public struct RaycastHit
+	{
+		public Vector3 point, normal;
+	}
 
-    public struct Vector3
-    {
-        public float x, y, z;
+	public struct LayerMask
+	{
+		private int mask;
+		public static implicit operator int(LayerMask layerMask) => layerMask.mask;
+		public static implicit operator LayerMask(int mask) => new LayerMask { mask = mask };
+	}
 
-        public Vector3(float x, float y, float z)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
+	public static class Physics
+	{
+		/// <summary>The nearest box on the mask's layers that the ray enters within maxDistance.</summary>
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		{
+			hitInfo = default;
+			bool hit = false;
+			Num.Vector3 o = origin.N, d = direction.normalized.N;
+			foreach (BoxCollider box in GameObject.Live<BoxCollider>().Where(b => (layerMask & 1 << b.gameObject.layer) != 0))
+			{
+				float near = 0f, far = maxDistance;
+				int axis = -1;
+				// A zero direction part gives infinities, which rule the box out unless o lies in that slab.
+				for (int i = 0; i < 3; i++)
+				{
+					float t1 = (box.Min[i] - o[i]) / d[i], t2 = (box.Max[i] - o[i]) / d[i];
+					if (Math.Min(t1, t2) > near)
+					{
+						near = Math.Min(t1, t2);
+						axis = i;
+					}
+					far = Math.Min(far, Math.Max(t1, t2));
+				}
+				if (axis >= 0 && near <= far)
+				{
+					Num.Vector3 normal = default;
+					normal[axis] = -Math.Sign(d[axis]);
+					hitInfo = new RaycastHit { point = new Vector3(o + d * near), normal = new Vector3(normal) };
+					maxDistance = near;
+					hit = true;
+				}
+			}
+			return hit;
+		}
+	}
 
-        internal Vector3(Num.Vector3 v) : this(v.X, v.Y, v.Z) { }
+	public struct Color
+	{
+		public float r, g, b, a;
+		public static Color blue => new Color { b = 1f, a = 1f };
+	}
 
-        internal Num.Vector3 Num => new Num.Vector3(x, y, z);
-        public static Vector3 up => new Vector3(0f, 1f, 0f);
-        public static Vector3 down => new Vector3(0f, -1f, 0f);
-        public static Vector3 zero => default;
-        public float magnitude => Num.Length();
-        public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
+	public static class Debug
+	{
+		/// <summary>Draws nothing: there is no renderer.</summary>
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
+	}
 
-        public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal)
-        {
-            return vector - planeNormal * (System.Numerics.Vector3.Dot(vector.Num, planeNormal.Num) / planeNormal.Num.LengthSquared());
-        }
+	public static class Random
+	{
+		public static Vector3 insideUnitSphere
+		{
+			get
+			{
+				Vector3 point;
+				do
+				{
+					point = new Vector3(Next(), Next(), Next());
+				} while (point.magnitude > 1f);
+				return point;
+			}
+		}
 
-        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.Num + b.Num);
-        public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.Num - b.Num);
-        public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.Num * d);
-        public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.Num / d);
+		private static float Next() => (float)(System.Random.Shared.NextDouble() * 2.0 - 1.0);
+	}
 
-        public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
-    }
+	/// <summary>The host's loop sets deltaTime before each frame.</summary>
+	public static class Time
+	{
+		public static float deltaTime;
+	}
 
-    public struct Quaternion
-    {
-        internal Num.Quaternion q;
+	public static class Mathf
+	{
+		public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0f, 1f);
+		public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
+	}
 
-        internal Quaternion(Num.Quaternion q) => this.q = q;
-
-        /// <summary>Unity's order: z, then x, then y, each angle 0..360.</summary>
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                Vector3 f = this * new Vector3(0f, 0f, 1f), r = this * new Vector3(1f, 0f, 0f), u = this * Vector3.up;
-                return new Vector3(Degrees(MathF.Asin(Math.Clamp(-f.y, -1f, 1f))), Degrees(MathF.Atan2(f.x, f.z)), Degrees(MathF.Atan2(r.y, u.y)));
-            }
-        }
-
-        private static float Degrees(float radians) => (radians * 180f / MathF.PI % 360f + 360f) % 360f;
-
-        public static Quaternion Euler(Vector3 euler)
-        {
-            float rad = MathF.PI / 180f;
-            return new Quaternion(Num.Quaternion.CreateFromYawPitchRoll(euler.y * rad, euler.x * rad, euler.z * rad));
-        }
-
-        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
-        {
-            Num.Vector3 z = Num.Vector3.Normalize(forward.Num), x = Num.Vector3.Normalize(Num.Vector3.Cross(upwards.Num, z)), y = Num.Vector3.Cross(z, x);
-            return new Quaternion(Num.Quaternion.CreateFromRotationMatrix(new Num.Matrix4x4(x.X, x.Y, x.Z, 0f, y.X, y.Y, y.Z, 0f, z.X, z.Y, z.Z, 0f, 0f, 0f, 0f, 1f)));
-        }
-
-        public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(a.q * b.q);
-        public static Vector3 operator *(Quaternion rotation, Vector3 point) => new Vector3(Num.Vector3.Transform(point.Num, rotation.q));
-    }
-
-    public enum AvatarIKGoal { LeftFoot, RightFoot }
-
-    public class Animator : Behaviour
-    {
-        private readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
-        private readonly Vector3[] ikPositions = new Vector3[2];
-        private readonly Quaternion[] ikRotations = new Quaternion[2];
-        private readonly float[] ikPositionWeights = new float[2], ikRotationWeights = new float[2];
-
-        public bool GetBool(string name) => GetFloat(name) != 0f;
-        public void SetBool(string name, bool value) => parameters[name] = value ? 1f : 0f;
-        public float GetFloat(string name) => parameters.GetValueOrDefault(name);
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public Vector3 GetIKPosition(AvatarIKGoal goal) => ikPositions[(int)goal];
-        public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) => ikPositions[(int)goal] = goalPosition;
-        public Quaternion GetIKRotation(AvatarIKGoal goal) => ikRotations[(int)goal];
-        public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) => ikRotations[(int)goal] = goalRotation;
-        public float GetIKPositionWeight(AvatarIKGoal goal) => ikPositionWeights[(int)goal];
-        public void SetIKPositionWeight(AvatarIKGoal goal, float value) => ikPositionWeights[(int)goal] = value;
-        public float GetIKRotationWeight(AvatarIKGoal goal) => ikRotationWeights[(int)goal];
-        public void SetIKRotationWeight(AvatarIKGoal goal, float value) => ikRotationWeights[(int)goal] = value;
-    }
-
-    /// <summary>An axis-aligned box of this size around the transform's position.</summary>
-    public class BoxCollider : Component
-    {
-        public Vector3 size;
-
-        internal Num.Vector3 Min => transform.position.Num - size.Num / 2f;
-        internal Num.Vector3 Max => transform.position.Num + size.Num / 2f;
-    }
-
-    public struct RaycastHit
-    {
-        public Vector3 point, normal;
-    }
-
-    public struct LayerMask
-    {
-        private int mask;
-
-        public static implicit operator int(LayerMask layerMask) => layerMask.mask;
-        public static implicit operator LayerMask(int mask) => new LayerMask { mask = mask };
-    }
-
-    public static class Physics
-    {
-        /// <summary>The nearest box on the mask's layers that the ray enters within maxDistance.</summary>
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
-        {
-            hitInfo = default;
-            bool hit = false;
-            Num.Vector3 o = origin.Num, d = direction.normalized.Num;
-            foreach (BoxCollider box in GameObject.Live<BoxCollider>().Where(b => (layerMask & 1 << b.gameObject.layer) != 0))
-            {
-                Num.Vector3 min = box.Min, max = box.Max;
-                float near = 0f, far = maxDistance;
-                int axis = -1;
-                for (int i = 0; i < 3; i++)
-                {
-                    if (d[i] == 0f)
-                    {
-                        far = o[i] < min[i] || o[i] > max[i] ? -1f : far;
-                        continue;
-                    }
-                    float t1 = (min[i] - o[i]) / d[i], t2 = (max[i] - o[i]) / d[i];
-                    if (Math.Min(t1, t2) > near)
-                    {
-                        near = Math.Min(t1, t2);
-                        axis = i;
-                    }
-                    far = Math.Min(far, Math.Max(t1, t2));
-                }
-                if (axis < 0 || near > far)
-                {
-                    continue;
-                }
-                Num.Vector3 normal = default;
-                normal[axis] = -Math.Sign(d[axis]);
-                hitInfo = new RaycastHit { point = new Vector3(o + d * near), normal = new Vector3(normal) };
-                maxDistance = near;
-                hit = true;
-            }
-            return hit;
-        }
-    }
-
-    public struct Color
-    {
-        public float r, g, b, a;
-
-        public static Color blue => new Color { b = 1f, a = 1f };
-    }
-
-    public static class Debug
-    {
-        /// <summary>Draws nothing: there is no renderer.</summary>
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-    }
-
-    public static class Random
-    {
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                Vector3 point;
-                do
-                {
-                    point = new Vector3(Next(), Next(), Next());
-                } while (point.magnitude > 1f);
-                return point;
-            }
-        }
-
-        private static float Next() => (float)(System.Random.Shared.NextDouble() * 2.0 - 1.0);
-    }
-
-    /// <summary>The host's loop sets deltaTime before each frame.</summary>
-    public static class Time
-    {
-        public static float deltaTime;
-    }
-
-    public static class Mathf
-    {
-        public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0f, 1f);
-        public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public class ExecuteInEditMode : Attribute { }
+	[AttributeUsage(AttributeTargets.Class)]
+	public class ExecuteInEditMode : Attribute { }
 }
 
 namespace UnityEngine.AI
 {
-    public struct NavMeshHit
-    {
-        public Vector3 position;
-    }
+	public struct NavMeshHit
+	{
+		public Vector3 position;
+	}
 
-    public static class NavMesh
-    {
-        public const int AllAreas = -1;
+	public static class NavMesh
+	{
+		public const int AllAreas = -1;
 
-        /// <summary>The nearest point within maxDistance on the top face of any BoxCollider.</summary>
-        public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
-        {
-            hit = default;
-            bool found = false;
-            foreach (BoxCollider box in GameObject.Live<BoxCollider>())
-            {
-                Num.Vector3 min = box.Min, max = box.Max;
-                var point = new Vector3(Math.Clamp(sourcePosition.x, min.X, max.X), max.Y, Math.Clamp(sourcePosition.z, min.Z, max.Z));
-                float distance = (point - sourcePosition).magnitude;
-                if (distance <= maxDistance)
-                {
-                    maxDistance = distance;
-                    hit.position = point;
-                    found = true;
-                }
-            }
-            return found;
-        }
-    }
+		/// <summary>The nearest point within maxDistance on the top face of any BoxCollider.</summary>
+		public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
+		{
+			hit = default;
+			bool found = false;
+			foreach (BoxCollider box in GameObject.Live<BoxCollider>())
+			{
+				var point = new Vector3(Math.Clamp(sourcePosition.x, box.Min.X, box.Max.X), box.Max.Y, Math.Clamp(sourcePosition.z, box.Min.Z, box.Max.Z));
+				if ((point - sourcePosition).magnitude <= maxDistance)
+				{
+					maxDistance = (point - sourcePosition).magnitude;
+					hit.position = point;
+					found = true;
+				}
+			}
+			return found;
+		}
+	}
 
-    public class NavMeshAgent : Behaviour
-    {
-        private Vector3? destination;
-        public float stoppingDistance, speed;
+	public class NavMeshAgent : Behaviour
+	{
+		private Vector3? destination;
+		public float stoppingDistance, speed;
+		public float remainingDistance => destination.HasValue ? (destination.Value - transform.position).magnitude : 0f;
 
-        public float remainingDistance => destination.HasValue ? (destination.Value - transform.position).magnitude : 0f;
+		public bool SetDestination(Vector3 target)
+		{
+			destination = target;
+			return true;
+		}
 
-        public bool SetDestination(Vector3 target)
-        {
-            destination = target;
-            return true;
-        }
-
-        private void Update()
-        {
-            if (destination.HasValue)
-            {
-                Vector3 gap = destination.Value - transform.position;
-                float step = speed * Time.deltaTime;
-                transform.position = gap.magnitude <= step ? destination.Value : transform.position + gap.normalized * step;
-            }
-        }
-    }
+		private void Update()
+		{
+			if (destination.HasValue)
+			{
+				Vector3 gap = destination.Value - transform.position;
+				float step = speed * Time.deltaTime;
+				transform.position = gap.magnitude <= step ? destination.Value : transform.position + gap.normalized * step;
+			}
+		}
+	}
 }

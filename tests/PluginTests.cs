@@ -8,14 +8,14 @@ using Xunit;
 
 public class PluginTests
 {
-    [Fact]
-    public void AwakeRegistersTheBundleBesideTheDllAndAppliesHarmony()
-    {
-        Scene.LoadPlugin(typeof(HalfLife_PlayerBodyPlugin).Assembly);
+	[Fact]
+	public void AwakeRegistersTheBundleBesideTheDllAndAppliesHarmony()
+	{
+		Scene.LoadPlugin(typeof(HalfLife_PlayerBodyPlugin).Assembly);
 
-        string bundle = Path.Combine(Path.GetDirectoryName(typeof(HalfLife_PlayerBodyPlugin).Assembly.Location), "hlpb");
-        Assert.Contains(bundle, OtherLoader.OtherLoader.BundlePaths);
-        Assert.True(File.Exists(bundle));
-        Assert.Contains(AppDomain.CurrentDomain.GetAssemblies(), a => a.GetName().Name == "0Harmony");
-    }
+		string bundle = Path.Combine(Path.GetDirectoryName(typeof(HalfLife_PlayerBodyPlugin).Assembly.Location), "hlpb");
+		Assert.Contains(bundle, OtherLoader.OtherLoader.BundlePaths);
+		Assert.True(File.Exists(bundle));
+		Assert.Contains(AppDomain.CurrentDomain.GetAssemblies(), a => a.GetName().Name == "0Harmony");
+	}
 }

@@ -12,7 +12,7 @@ namespace PrineRen
         /// </summary>
         private void Update()
         {
-            if(Rot.transform.localEulerAngles.y > 10f && Rot.transform.localEulerAngles.y < -10f)
+            if(Rot.transform.localEulerAngles.y > 10f && Rot.transform.localEulerAngles.y < 350f)
             {
                 Comp.SetActive(false);
                 return;
