@@ -14,21 +14,40 @@ foreach (string path in OtherLoader.OtherLoader.BundlePaths)
 
 var scene = new Scene();
 scene.Start();
-for (int f = 0; f < 4; f++)
+Animator animator = scene.BodyAnimator;
+Transform body = animator.transform;
+for (int f = 0; f < 300; f++)
 {
-	// The player moves the controllers, takes the gun and the magazine, swaps them, lets go, and turns each Rot.
-	scene.LeftController.position = new Vector3(-0.3f, 1.2f, 0.3f + 0.1f * f);
-	scene.RightController.position = new Vector3(0.3f, 1.2f, 0.3f + 0.1f * f);
-	scene.LeftController.rotation = scene.RightController.rotation = Quaternion.Euler(new Vector3(0f, 10f * f, 0f));
-	scene.LeftHand.CurrentInteractable = f == 1 ? scene.Gun : f == 2 ? scene.Magazine : null;
-	scene.RightHand.CurrentInteractable = f == 1 ? scene.Magazine : f == 2 ? scene.Gun : null;
-	scene.TiltRot.transform.rotation = Quaternion.Euler(new Vector3(30f * f, 0f, 0f));
-	scene.YawRot.transform.rotation = Quaternion.Euler(new Vector3(0f, new[] { 0f, 20f, -20f, 5f }[f], 0f));
-	scene.Frame(1f / 90f);
-	Console.WriteLine($"frame {f}");
-	Console.WriteLine($"  J2 left hand {Pose(scene.LeftTarget)}; right hand {Pose(scene.RightTarget)}");
-	Console.WriteLine($"  J3 tilt {scene.TiltRot.transform.localEulerAngles.x:F0}: Comp {Shown(scene.Comp)}, Comp2 {Shown(scene.Comp2)}");
-	Console.WriteLine($"  J4 turn {scene.YawRot.transform.localEulerAngles.y:F0}: Comp {Shown(scene.YawComp)}");
+	Vector3 goal = scene.Npc.destination;
+	if (f < 4)
+	{
+		// The player moves the controllers, takes, swaps and drops a gun and a magazine, turns each Rot, walks.
+		scene.LeftController.position = new(-0.3f, 1.2f, 0.3f + 0.1f * f);
+		scene.RightController.position = new(0.3f, 1.2f, 0.3f + 0.1f * f);
+		scene.LeftController.rotation = scene.RightController.rotation = Quaternion.Euler(new(0f, 10f * f, 0f));
+		scene.LeftHand.CurrentInteractable = f == 1 ? scene.Gun : f == 2 ? scene.Magazine : null;
+		scene.RightHand.CurrentInteractable = f == 1 ? scene.Magazine : f == 2 ? scene.Gun : null;
+		scene.TiltRot.transform.rotation = Quaternion.Euler(new(30f * f, 0f, 0f));
+		scene.YawRot.transform.rotation = Quaternion.Euler(new(0f, new[] { 0f, 20f, -20f, 5f }[f], 0f));
+		scene.Headset.rotation = Quaternion.Euler(new(0f, 10f * f, 0f));
+		scene.Headset.position += scene.Headset.forward * (f < 3 ? 0.15f : 0f);
+	}
+	scene.Frame(0.1f);
+	if (f < 4)
+	{
+		Console.WriteLine($"frame {f}: J2 left hand {Pose(scene.LeftTarget)}; right hand {Pose(scene.RightTarget)}");
+		Console.WriteLine($"  J3 tilt {scene.TiltRot.transform.localEulerAngles.x:F0}: Comp {Shown(scene.Comp)}, Comp2 {Shown(scene.Comp2)}; J4 turn {scene.YawRot.transform.localEulerAngles.y:F0}: Comp {Shown(scene.YawComp)}");
+		Console.WriteLine($"  J7 body at {body.position} facing {body.forward}; head target at {scene.HeadTarget.position} with up {scene.HeadTarget.up}");
+		Console.WriteLine($"  J8 IsMoving={animator.GetBool("IsMoving")} D_X={animator.GetFloat("D_X"):F2} D_Y={animator.GetFloat("D_Y"):F2}");
+		foreach (AvatarIKGoal foot in Enum.GetValues<AvatarIKGoal>())
+		{
+			Console.WriteLine($"  J6 {foot} at {animator.GetIKPosition(foot)} weight {animator.GetIKPositionWeight(foot)}");
+		}
+	}
+	if (!scene.Npc.destination.Equals(goal))
+	{
+		Console.WriteLine($"frame {f}: J5 NPC at {scene.Npc.transform.position} heads for {scene.Npc.destination}");
+	}
 }
 
 static string Pose(Transform target)

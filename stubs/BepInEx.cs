@@ -5,18 +5,11 @@ using UnityEngine;
 namespace BepInEx
 {
 	[AttributeUsage(AttributeTargets.Class)]
-	public class BepInPlugin : Attribute
+	public class BepInPlugin(string GUID, string Name, string Version) : Attribute
 	{
-		public BepInPlugin(string GUID, string Name, string Version)
-		{
-			this.GUID = GUID;
-			this.Name = Name;
-			this.Version = Version;
-		}
-
-		public string GUID { get; }
-		public string Name { get; }
-		public string Version { get; }
+		public string GUID { get; } = GUID;
+		public string Name { get; } = Name;
+		public string Version { get; } = Version;
 	}
 
 	public class BaseUnityPlugin : MonoBehaviour

@@ -8,9 +8,8 @@ namespace OtherLoader
 {
 	public static class OtherLoader
 	{
-		public static readonly List<string> BundlePaths = new List<string>();
+		public static readonly List<string> BundlePaths = new();
 
-		/// <summary>Each load list holds bundle names, comma-separated, found in folderPath.</summary>
 		public static void RegisterDirectLoad(string folderPath, string guid, string dependancies, string loadFirst, string loadAny, string loadLast)
 		{
 			foreach (string name in string.Join(",", loadFirst, loadAny, loadLast).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))

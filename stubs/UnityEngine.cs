@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine, UnityEngine.AI): only the members that the plug-in and its
-// host's part call. No renderer, no physics engine: raycasts and NavMesh sampling use BoxCollider boxes.
+// Stand-in for the Unity engine (UnityEngine, UnityEngine.AI): the members that the plug-in and its host's
+// part call. Transforms keep world poses; raycasts and NavMesh sampling use axis-aligned BoxCollider boxes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,8 +16,8 @@ namespace UnityEngine
 
 	public class GameObject : Object
 	{
-		internal static readonly List<GameObject> live = new List<GameObject>();
-		private readonly List<Component> components = new List<Component>();
+		internal static readonly List<GameObject> live = new();
+		private readonly List<Component> components = new();
 		public string name;
 		public int layer;
 
@@ -44,7 +44,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : class => components.OfType<T>().FirstOrDefault();
 
-		/// <summary>Calls the method of that name, private or not, on each component that has one.</summary>
 		public void SendMessage(string methodName, object value = null)
 		{
 			foreach (Component component in components.ToArray())
@@ -67,10 +66,9 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour { }
 
-	/// <summary>World pose only; the children serve Find and GetComponentInChildren.</summary>
 	public class Transform : Component
 	{
-		internal readonly List<Transform> children = new List<Transform>();
+		internal readonly List<Transform> children = new();
 		public Vector3 position { get; set; }
 		public Quaternion rotation { get; set; } = new Quaternion(Num.Quaternion.Identity);
 		public Vector3 localEulerAngles => rotation.eulerAngles;
@@ -79,7 +77,7 @@ namespace UnityEngine
 		public void SetParent(Transform parent) => parent.children.Add(this);
 		public Transform Find(string n) => children.FirstOrDefault(c => c.gameObject.name == n);
 		public Vector3 TransformPoint(Vector3 point) => position + rotation * point;
-		public Vector3 InverseTransformDirection(Vector3 direction) => new Vector3(Num.Vector3.Transform(direction.N, Num.Quaternion.Inverse(rotation.q)));
+		public Vector3 InverseTransformDirection(Vector3 direction) => new(Num.Vector3.Transform(direction.N, Num.Quaternion.Inverse(rotation.q)));
 	}
 
 	public struct Vector3
@@ -90,16 +88,16 @@ namespace UnityEngine
 
 		internal Vector3(Num.Vector3 v) : this(v.X, v.Y, v.Z) { }
 		internal Num.Vector3 N => new Num.Vector3(x, y, z);
-		public static Vector3 up => new Vector3(0f, 1f, 0f);
-		public static Vector3 down => new Vector3(0f, -1f, 0f);
+		public static Vector3 up => new(0f, 1f, 0f);
+		public static Vector3 down => new(0f, -1f, 0f);
 		public static Vector3 zero => default;
 		public float magnitude => N.Length();
 		public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 		public static Vector3 ProjectOnPlane(Vector3 v, Vector3 normal) => v - normal * (Num.Vector3.Dot(v.N, normal.N) / normal.N.LengthSquared());
-		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.N + b.N);
-		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.N - b.N);
-		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.N * d);
-		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.N / d);
+		public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.N + b.N);
+		public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.N - b.N);
+		public static Vector3 operator *(Vector3 a, float d) => new(a.N * d);
+		public static Vector3 operator /(Vector3 a, float d) => new(a.N / d);
 		public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
 	}
 
@@ -114,7 +112,7 @@ namespace UnityEngine
 			get
 			{
 				Vector3 f = this * new Vector3(0f, 0f, 1f), r = this * new Vector3(1f, 0f, 0f), u = this * Vector3.up;
-				return new Vector3(Degrees(MathF.Asin(Math.Clamp(-f.y, -1f, 1f))), Degrees(MathF.Atan2(f.x, f.z)), Degrees(MathF.Atan2(r.y, u.y)));
+				return new(Degrees(MathF.Asin(Math.Clamp(-f.y, -1f, 1f))), Degrees(MathF.Atan2(f.x, f.z)), Degrees(MathF.Atan2(r.y, u.y)));
 			}
 		}
 
@@ -128,14 +126,14 @@ namespace UnityEngine
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(a.q * b.q);
-		public static Vector3 operator *(Quaternion rotation, Vector3 point) => new Vector3(Num.Vector3.Transform(point.N, rotation.q));
+		public static Vector3 operator *(Quaternion rotation, Vector3 point) => new(Num.Vector3.Transform(point.N, rotation.q));
 	}
 
 	public enum AvatarIKGoal { LeftFoot, RightFoot }
 
 	public class Animator : Behaviour
 	{
-		private readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
+		private readonly Dictionary<string, float> parameters = new();
 		private readonly (Vector3 position, Quaternion rotation, float positionWeight, float rotationWeight)[] ik = new (Vector3, Quaternion, float, float)[2];
 		public bool GetBool(string name) => GetFloat(name) != 0f;
 		public void SetBool(string name, bool value) => parameters[name] = value ? 1f : 0f;
@@ -150,7 +148,6 @@ namespace UnityEngine
 		public void SetIKRotationWeight(AvatarIKGoal goal, float value) => ik[(int)goal].rotationWeight = value;
 	}
 
-	/// <summary>An axis-aligned box of this size around the transform's position.</summary>
 	public class BoxCollider : Component
 	{
 		public Vector3 size;
@@ -172,7 +169,6 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		/// <summary>The nearest box on the mask's layers that the ray enters within maxDistance.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = default;
@@ -197,7 +193,7 @@ namespace UnityEngine
 				{
 					Num.Vector3 normal = default;
 					normal[axis] = -Math.Sign(d[axis]);
-					hitInfo = new RaycastHit { point = new Vector3(o + d * near), normal = new Vector3(normal) };
+					hitInfo = new RaycastHit { point = new(o + d * near), normal = new(normal) };
 					maxDistance = near;
 					hit = true;
 				}
@@ -214,7 +210,6 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		/// <summary>Draws nothing: there is no renderer.</summary>
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 	}
 
@@ -224,19 +219,14 @@ namespace UnityEngine
 		{
 			get
 			{
-				Vector3 point;
-				do
-				{
-					point = new Vector3(Next(), Next(), Next());
-				} while (point.magnitude > 1f);
-				return point;
+				var point = new Vector3(Next(), Next(), Next());
+				return point.magnitude > 1f ? insideUnitSphere : point;
 			}
 		}
 
 		private static float Next() => (float)(System.Random.Shared.NextDouble() * 2.0 - 1.0);
 	}
 
-	/// <summary>The host's loop sets deltaTime before each frame.</summary>
 	public static class Time
 	{
 		public static float deltaTime;
@@ -263,7 +253,6 @@ namespace UnityEngine.AI
 	{
 		public const int AllAreas = -1;
 
-		/// <summary>The nearest point within maxDistance on the top face of any BoxCollider.</summary>
 		public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
 		{
 			hit = default;
@@ -284,24 +273,22 @@ namespace UnityEngine.AI
 
 	public class NavMeshAgent : Behaviour
 	{
-		private Vector3? destination;
 		public float stoppingDistance, speed;
-		public float remainingDistance => destination.HasValue ? (destination.Value - transform.position).magnitude : 0f;
+		public Vector3 destination { get; private set; }
+		public float remainingDistance { get; private set; }
 
 		public bool SetDestination(Vector3 target)
 		{
 			destination = target;
+			remainingDistance = (target - transform.position).magnitude;
 			return true;
 		}
 
 		private void Update()
 		{
-			if (destination.HasValue)
-			{
-				Vector3 gap = destination.Value - transform.position;
-				float step = speed * Time.deltaTime;
-				transform.position = gap.magnitude <= step ? destination.Value : transform.position + gap.normalized * step;
-			}
+			float step = Math.Min(speed * Time.deltaTime, remainingDistance);
+			transform.position += (destination - transform.position).normalized * step;
+			remainingDistance -= step;
 		}
 	}
 }
