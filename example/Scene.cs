@@ -12,7 +12,7 @@ using VelviRix;
 /// <summary>The host's part: what BepInEx, the bundle's prefab and Unity would do.</summary>
 public class Scene : IDisposable
 {
-	private readonly List<GameObject> Objects = new();
+	private readonly List<GameObject> objects = new();
 	public readonly FVRViveHand LeftHand, RightHand;
 	public readonly Transform LeftController, RightController, LeftTarget, RightTarget;
 	public readonly FVRInteractiveObject Gun, Magazine;
@@ -101,17 +101,17 @@ public class Scene : IDisposable
 		{
 			gameObject.transform.SetParent(parent);
 		}
-		Objects.Add(gameObject);
+		objects.Add(gameObject);
 		return gameObject.GetComponent<T>() ?? gameObject.AddComponent<T>();
 	}
 
-	public void Start() => Objects.ForEach(o => o.SendMessage("Start"));
+	public void Start() => objects.ForEach(o => o.SendMessage("Start"));
 
 	/// <summary>As Unity: one frame of dt seconds; then the animation and its IK pass.</summary>
 	public void Frame(float dt)
 	{
 		Time.deltaTime = dt;
-		Objects.ForEach(o => o.SendMessage("Update"));
+		objects.ForEach(o => o.SendMessage("Update"));
 		SolveHead();
 		BodyAnimator.SetIKPosition(AvatarIKGoal.LeftFoot, BodyAnimator.transform.TransformPoint(LeftFootAnimated));
 		BodyAnimator.SetIKPosition(AvatarIKGoal.RightFoot, BodyAnimator.transform.TransformPoint(RightFootAnimated));
@@ -125,5 +125,5 @@ public class Scene : IDisposable
 		HeadBone.rotation = HeadTarget.rotation;
 	}
 
-	public void Dispose() => Objects.ForEach(UnityEngine.Object.Destroy);
+	public void Dispose() => objects.ForEach(UnityEngine.Object.Destroy);
 }
