@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.AI;
 public partial class RandomMovement : MonoBehaviour
@@ -20,7 +19,7 @@ public partial class RandomMovement : MonoBehaviour
         Vector3 point;
         if(this.RandomPoint(this.centrePoint.position, this.range, out point))
         {
-            global::UnityEngine.Debug.DrawRay(point, global::UnityEngine.Vector3.up, global::UnityEngine.Color.blue, 1f);
+            Debug.DrawRay(point, Vector3.up, Color.blue, 1f);
             this.agent.SetDestination(point);
         }
     }
@@ -30,9 +29,9 @@ public partial class RandomMovement : MonoBehaviour
     /// </summary>
     private bool RandomPoint(Vector3 center, float range, out Vector3 result)
     {
-        Vector3 vector = center + global::UnityEngine.Random.insideUnitSphere * range;
+        Vector3 vector = center + Random.insideUnitSphere * range;
         NavMeshHit navMeshHit;
-        bool flag = global::UnityEngine.AI.NavMesh.SamplePosition(vector, out navMeshHit, 1f, global::UnityEngine.AI.NavMesh.AllAreas);
+        bool flag = NavMesh.SamplePosition(vector, out navMeshHit, 1f, NavMesh.AllAreas);
         if(flag)
         {
             result = navMeshHit.position;

@@ -7,7 +7,7 @@ namespace PrineRen
     {
         private void Start()
         {
-            this._player = global::UnityEngine.Object.FindObjectOfType<global::FistVR.FVRPlayerBody>().gameObject;
+            this._player = FindObjectOfType<FVRPlayerBody>().gameObject;
             this.leftHand = this._player.transform.Find("Controller (left)").GetComponent<FVRViveHand>();
             this.rightHand = this._player.transform.Find("Controller (right)").GetComponent<FVRViveHand>();
         }

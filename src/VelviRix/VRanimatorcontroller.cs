@@ -19,7 +19,7 @@ namespace VelviRix
             // Head velocity is worked out from the position change over the frame. For example,
             // 0.02 units in 0.01 seconds gives 2 units per second. If deltaTime is 0, this divides
             // by zero.
-            Vector3 vector = (this.vrRig.head.vrTarget.position - this.previouspos) / global::UnityEngine.Time.deltaTime;
+            Vector3 vector = (this.vrRig.head.vrTarget.position - this.previouspos) / Time.deltaTime;
             vector.y = 0f;
             // The velocity is turned into body-local space, so x is the sideways speed and z is
             // the forward speed that feed D_X and D_Y.

@@ -14,7 +14,7 @@ namespace DalbeTia.HalfLife_PlayerBody
         {
             // The asset folder is taken as the folder holding this plugin's DLL, so the bundle has
             // to sit next to the DLL.
-            BasePath = global::System.IO.Path.GetDirectoryName(global::System.Reflection.Assembly.GetExecutingAssembly().Location);
+            BasePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
         }
         private void Awake()
         {
@@ -27,10 +27,10 @@ namespace DalbeTia.HalfLife_PlayerBody
         /// </summary>
         private void LoadAssets()
         {
-            global::HarmonyLib.Harmony.CreateAndPatchAll(global::System.Reflection.Assembly.GetExecutingAssembly(), "DalbeTia.HalfLife_PlayerBody");
-            global::OtherLoader.OtherLoader.RegisterDirectLoad(BasePath, "DalbeTia.HalfLife_PlayerBody", "", "", "hlpb", "");
+            Harmony.CreateAndPatchAll(Assembly.GetExecutingAssembly(), "DalbeTia.HalfLife_PlayerBody");
+            OtherLoader.OtherLoader.RegisterDirectLoad(BasePath, "DalbeTia.HalfLife_PlayerBody", "", "", "hlpb", "");
         }
         internal static string BasePath;
-        internal static new global::BepInEx.Logging.ManualLogSource Logger;
+        internal static new BepInEx.Logging.ManualLogSource Logger;
     }
 }
