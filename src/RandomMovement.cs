@@ -31,8 +31,7 @@ public partial class RandomMovement : MonoBehaviour
     {
         Vector3 vector = center + Random.insideUnitSphere * range;
         NavMeshHit navMeshHit;
-        bool flag = NavMesh.SamplePosition(vector, out navMeshHit, 1f, NavMesh.AllAreas);
-        if(flag)
+        if(NavMesh.SamplePosition(vector, out navMeshHit, 1f, NavMesh.AllAreas))
         {
             result = navMeshHit.position;
             return true;

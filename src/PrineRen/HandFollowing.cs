@@ -24,13 +24,11 @@ namespace PrineRen
         /// </summary>
         private void HandFollow()
         {
-            bool flag = this.leftHand.CurrentInteractable != null;
-            if (flag)
+            if (this.leftHand.CurrentInteractable != null)
             {
                 // The holder must have an FVRInteractiveObject component, otherwise GetComponent
                 // returns null and this line throws.
-                bool flag2 = this.leftHand.CurrentInteractable.GetComponent<FVRInteractiveObject>().PoseOverride_Touch != null;
-                if (flag2)
+                if (this.leftHand.CurrentInteractable.GetComponent<FVRInteractiveObject>().PoseOverride_Touch != null)
                 {
                     this._ZuoShouWeiZhi.position = this.leftHand.CurrentInteractable.GetComponent<FVRInteractiveObject>().PoseOverride_Touch.position;
                     this._ZuoShouWeiZhi.rotation = this.leftHand.CurrentInteractable.GetComponent<FVRInteractiveObject>().PoseOverride_Touch.rotation;
@@ -54,8 +52,7 @@ namespace PrineRen
             }
             // The right hand uses the same three cases as the left hand, checked in a different
             // order.
-            bool flag3 = this.rightHand.CurrentInteractable == null;
-            if (flag3)
+            if (this.rightHand.CurrentInteractable == null)
             {
                 this._YouShouWeiZhi.position = GM.CurrentMovementManager.RightHand.position;
                 this._YouShouWeiZhi.rotation = GM.CurrentMovementManager.RightHand.rotation;
@@ -64,8 +61,7 @@ namespace PrineRen
             }
             else
             {
-                bool flag4 = this.rightHand.CurrentInteractable.GetComponent<FVRInteractiveObject>().PoseOverride_Touch != null;
-                if (flag4)
+                if (this.rightHand.CurrentInteractable.GetComponent<FVRInteractiveObject>().PoseOverride_Touch != null)
                 {
                     this._YouShouWeiZhi.position = this.rightHand.CurrentInteractable.gameObject.GetComponent<FVRInteractiveObject>().PoseOverride_Touch.position;
                     this._YouShouWeiZhi.rotation = this.rightHand.CurrentInteractable.gameObject.GetComponent<FVRInteractiveObject>().PoseOverride_Touch.rotation;
