@@ -29,9 +29,9 @@ public partial class RandomMovement : MonoBehaviour
     /// </summary>
     private bool RandomPoint(Vector3 center, float range, out Vector3 result)
     {
-        Vector3 vector = center + Random.insideUnitSphere * range;
+        Vector3 randomPoint = center + Random.insideUnitSphere * range;
         NavMeshHit navMeshHit;
-        if(NavMesh.SamplePosition(vector, out navMeshHit, 1f, NavMesh.AllAreas))
+        if(NavMesh.SamplePosition(randomPoint, out navMeshHit, 1f, NavMesh.AllAreas))
         {
             result = navMeshHit.position;
             return true;

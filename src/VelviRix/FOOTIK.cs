@@ -20,18 +20,18 @@ namespace VelviRix
         /// </summary>
         private void OnAnimatorIK(int layerIndex)
         {
-            Vector3 ikposition = this._animator.GetIKPosition(AvatarIKGoal.RightFoot);
+            Vector3 rightFootPosition = this._animator.GetIKPosition(AvatarIKGoal.RightFoot);
             RaycastHit raycastHit;
             // On a hit, the foot is placed at the hit point plus footOffset.
-            if(Physics.Raycast(ikposition + Vector3.up, Vector3.down, out raycastHit, 2f, this._layerMask))
+            if(Physics.Raycast(rightFootPosition + Vector3.up, Vector3.down, out raycastHit, 2f, this._layerMask))
             {
                 this._animator.SetIKPositionWeight(AvatarIKGoal.RightFoot, this.rightFootPosWeight);
                 this._animator.SetIKPosition(AvatarIKGoal.RightFoot, raycastHit.point + this.footOffset);
                 // Aligns the foot so its up is the surface normal and its forward is the body's
                 // forward flattened onto that surface.
-                Quaternion quaternion = Quaternion.LookRotation(Vector3.ProjectOnPlane(base.transform.forward, raycastHit.normal), raycastHit.normal);
+                Quaternion footRotation = Quaternion.LookRotation(Vector3.ProjectOnPlane(base.transform.forward, raycastHit.normal), raycastHit.normal);
                 this._animator.SetIKRotationWeight(AvatarIKGoal.RightFoot, this.rightFootRotWeight);
-                this._animator.SetIKRotation(AvatarIKGoal.RightFoot, quaternion);
+                this._animator.SetIKRotation(AvatarIKGoal.RightFoot, footRotation);
             }
             else
             {
@@ -39,14 +39,14 @@ namespace VelviRix
                 // last value.
                 this._animator.SetIKPositionWeight(AvatarIKGoal.RightFoot, 0f);
             }
-            Vector3 ikposition2 = this._animator.GetIKPosition(AvatarIKGoal.LeftFoot);
-            if(Physics.Raycast(ikposition2 + Vector3.up, Vector3.down, out raycastHit, 2f, this._layerMask))
+            Vector3 leftFootPosition = this._animator.GetIKPosition(AvatarIKGoal.LeftFoot);
+            if(Physics.Raycast(leftFootPosition + Vector3.up, Vector3.down, out raycastHit, 2f, this._layerMask))
             {
                 this._animator.SetIKPositionWeight(AvatarIKGoal.LeftFoot, this.leftFootPosWeight);
                 this._animator.SetIKPosition(AvatarIKGoal.LeftFoot, raycastHit.point + this.footOffset);
-                Quaternion quaternion = Quaternion.LookRotation(Vector3.ProjectOnPlane(base.transform.forward, raycastHit.normal), raycastHit.normal);
+                Quaternion footRotation = Quaternion.LookRotation(Vector3.ProjectOnPlane(base.transform.forward, raycastHit.normal), raycastHit.normal);
                 this._animator.SetIKRotationWeight(AvatarIKGoal.LeftFoot, this.leftFootRotWeight);
-                this._animator.SetIKRotation(AvatarIKGoal.LeftFoot, quaternion);
+                this._animator.SetIKRotation(AvatarIKGoal.LeftFoot, footRotation);
                 return;
             }
             this._animator.SetIKPositionWeight(AvatarIKGoal.LeftFoot, 0f);

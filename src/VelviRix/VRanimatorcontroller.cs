@@ -19,19 +19,19 @@ namespace VelviRix
             // Head velocity is worked out from the position change over the frame. For example,
             // 0.02 units in 0.01 seconds gives 2 units per second. If deltaTime is 0, this divides
             // by zero.
-            Vector3 vector = (this.vrRig.head.vrTarget.position - this.previouspos) / Time.deltaTime;
-            vector.y = 0f;
+            Vector3 velocity = (this.vrRig.head.vrTarget.position - this.previouspos) / Time.deltaTime;
+            velocity.y = 0f;
             // The velocity is turned into body-local space, so x is the sideways speed and z is
             // the forward speed that feed D_X and D_Y.
-            Vector3 vector2 = base.transform.InverseTransformDirection(vector);
+            Vector3 localVelocity = base.transform.InverseTransformDirection(velocity);
             this.previouspos = this.vrRig.head.vrTarget.position;
-            float @float = this.animator.GetFloat("D_X");
-            float float2 = this.animator.GetFloat("D_Y");
-            this.animator.SetBool("IsMoving", vector2.magnitude > this.speedTreshold);
+            float currentX = this.animator.GetFloat("D_X");
+            float currentY = this.animator.GetFloat("D_Y");
+            this.animator.SetBool("IsMoving", localVelocity.magnitude > this.speedTreshold);
             // Both values are clamped to the range -1 to 1. With smoothing at 1, the Lerp jumps
             // straight to the target value, while values below 1 make it ease toward it.
-            this.animator.SetFloat("D_X", Mathf.Lerp(@float, Mathf.Clamp(vector2.x, -1f, 1f), this.smoothing));
-            this.animator.SetFloat("D_Y", Mathf.Lerp(float2, Mathf.Clamp(vector2.z, -1f, 1f), this.smoothing));
+            this.animator.SetFloat("D_X", Mathf.Lerp(currentX, Mathf.Clamp(localVelocity.x, -1f, 1f), this.smoothing));
+            this.animator.SetFloat("D_Y", Mathf.Lerp(currentY, Mathf.Clamp(localVelocity.z, -1f, 1f), this.smoothing));
         }
         public float speedTreshold;
         public float smoothing;
