@@ -6,10 +6,10 @@ using UnityEngine;
 
 BaseUnityPlugin plugin = Scene.LoadPlugin(Assembly.Load("HalfLife_PlayerBody"));
 BepInPlugin info = plugin.GetType().GetCustomAttribute<BepInPlugin>();
-Console.WriteLine($"J1 loaded {info.Name} {info.Version} ({info.GUID})");
+Console.WriteLine($"loaded {info.Name} {info.Version} ({info.GUID})");
 foreach (string path in OtherLoader.OtherLoader.BundlePaths)
 {
-	Console.WriteLine($"J1 bundle for OtherLoader: {path} ({(File.Exists(path) ? "present" : "missing")})");
+	Console.WriteLine($"bundle for OtherLoader: {path} ({(File.Exists(path) ? "present" : "missing")})");
 }
 
 var scene = new Scene();
@@ -35,18 +35,18 @@ for (int f = 0; f < 300; f++)
 	scene.Frame(0.1f);
 	if (f < 4)
 	{
-		Console.WriteLine($"frame {f}: J2 left hand {Pose(scene.LeftTarget)}; right hand {Pose(scene.RightTarget)}");
-		Console.WriteLine($"  J3 tilt {scene.TiltRot.transform.localEulerAngles.x:F0}: Comp {Shown(scene.Comp)}, Comp2 {Shown(scene.Comp2)}; J4 turn {scene.YawRot.transform.localEulerAngles.y:F0}: Comp {Shown(scene.YawComp)}");
-		Console.WriteLine($"  J7 body at {body.position} facing {body.forward}; head target at {scene.HeadTarget.position} with up {scene.HeadTarget.up}");
-		Console.WriteLine($"  J8 IsMoving={animator.GetBool("IsMoving")} D_X={animator.GetFloat("D_X"):F2} D_Y={animator.GetFloat("D_Y"):F2}");
+		Console.WriteLine($"frame {f}: left hand {Pose(scene.LeftTarget)}; right hand {Pose(scene.RightTarget)}");
+		Console.WriteLine($"  tilt {scene.TiltRot.transform.localEulerAngles.x:F0}: Comp {Shown(scene.Comp)}, Comp2 {Shown(scene.Comp2)}; turn {scene.YawRot.transform.localEulerAngles.y:F0}: Comp {Shown(scene.YawComp)}");
+		Console.WriteLine($"  body at {body.position} facing {body.forward}; head target at {scene.HeadTarget.position} with up {scene.HeadTarget.up}");
+		Console.WriteLine($"  IsMoving={animator.GetBool("IsMoving")} D_X={animator.GetFloat("D_X"):F2} D_Y={animator.GetFloat("D_Y"):F2}");
 		foreach (AvatarIKGoal foot in Enum.GetValues<AvatarIKGoal>())
 		{
-			Console.WriteLine($"  J6 {foot} at {animator.GetIKPosition(foot)} weight {animator.GetIKPositionWeight(foot)}");
+			Console.WriteLine($"  {foot} at {animator.GetIKPosition(foot)} weight {animator.GetIKPositionWeight(foot)}");
 		}
 	}
 	if (!scene.Npc.destination.Equals(goal))
 	{
-		Console.WriteLine($"frame {f}: J5 NPC at {scene.Npc.transform.position} heads for {scene.Npc.destination}");
+		Console.WriteLine($"frame {f}: NPC at {scene.Npc.transform.position} heads for {scene.Npc.destination}");
 	}
 }
 

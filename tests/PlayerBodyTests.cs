@@ -8,11 +8,11 @@ using Xunit;
 // Unity's world (Time.deltaTime, the live objects) is one for the whole process.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests : IDisposable
+public class PlayerBodyTests : IDisposable
 {
 	private readonly Scene scene = new Scene();
 
-	public JobTests() => scene.Start();
+	public PlayerBodyTests() => scene.Start();
 
 	public void Dispose() => scene.Dispose();
 
